@@ -1,0 +1,6 @@
+namespace torsaTo.common
+{
+    public class EmptyParam
+    {
+    }
+}

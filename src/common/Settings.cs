@@ -1,0 +1,11 @@
+namespace torsaTo.common
+{
+    public class Settings
+    {
+        public static string DEFAULT_LANGUAGE = "pl";
+        public static string DEFAULT_CURRENCY = "PLN";
+
+        public static string CONNECTIONDB = "Data Source=dbhost.example;Initial Catalog=evvenor;Trusted_Connection=Yes";
+        public Settings() { }
+    }
+}
