@@ -3,6 +3,7 @@ using System.Linq;
 using NHibernate.Criterion;
 using torsaTo.common.hibernate;
 using torsaTo.modules.orders.entity;
+using Order = torsaTo.modules.orders.entity.Order;
 
 namespace torsaTo.modules.orders.repository
 {

@@ -1,5 +1,4 @@
 using torsaTo.modules.orders.entity;
-using torsaTo.modules.orders.model;
 
 namespace torsaTo.modules.orders.services
 {

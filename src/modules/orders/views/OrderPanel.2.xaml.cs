@@ -1,5 +1,4 @@
 using torsaTo.modules.orders.entity;
-using torsaTo.modules.orders.model;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,7 +3,6 @@ using torsaTo.modules.dataSource.jobs;
 using torsaTo.modules.products.document;
 using torsaTo.modules.products.services;
 using torsaTo.webservice.products;
-using torsaTo.model;
 using System;
 using System.Collections.Generic;
 

@@ -1,11 +1,9 @@
 using System;
-using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.IO;
 using System.Windows.Media.Imaging;
 using torsaTo.common;
-using torsaTo.model;
 using torsaTo.modules.products.services;
 using torsaTo.modules.dataSource.valrabex;
 using torsaTo.webservice.products;

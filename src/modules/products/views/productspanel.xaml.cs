@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using torsaTo.model;
 using torsaTo.modules.products.services;
 using torsaTo.modules.products.document;
 using Xceed.Wpf.Toolkit;

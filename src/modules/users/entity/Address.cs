@@ -1,5 +1,4 @@
 using NHibernate.Mapping.Attributes;
-using torsaTo.common.entity;
 using System;
 
 namespace torsaTo.modules.users.entity

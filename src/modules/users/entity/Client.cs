@@ -1,5 +1,4 @@
 using NHibernate.Mapping.Attributes;
-using torsaTo.common.entity;
 using torsaTo.modules.users.model;
 using System;
 using System.Linq;
