@@ -49,5 +49,7 @@ namespace torsaTo.common
     public class ConfigData
 	{
 		public string ConnectionDB { get; set; }
+		public string Dialect { get; set; }
+		public string Driver { get; set; }
 	}
 }

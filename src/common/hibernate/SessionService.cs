@@ -74,8 +74,8 @@ namespace torsaTo.common.hibernate
             {
                 cfg = new Configuration();
                 cfg.SetProperty("connection.provider", "NHibernate.Connection.DriverConnectionProvider");
-                cfg.SetProperty("dialect", "NHibernate.Dialect.MsSql2008Dialect");
-                cfg.SetProperty("connection.driver_class", "NHibernate.Driver.SqlClientDriver");
+                cfg.SetProperty("dialect", Settings.DIALECT);
+                cfg.SetProperty("connection.driver_class", Settings.DRIVER);
                 // set connection string
                 cfg.SetProperty("connection.connection_string", Settings.CONNECTIONDB);
                 cfg.SetProperty("show_sql", "false");
