@@ -12,11 +12,12 @@ namespace torsaTo.Tests
         [Fact]
         public void AuthorizeAcceptsOnlyAStoredLoginAndPassword()
         {
-            Container.GetService<UserRepository>("UserRepository").save(new User { Login = "anna", Password = "tajne" });
+            string login = "anna" + System.Guid.NewGuid().ToString("N");
+            Container.GetService<UserRepository>("UserRepository").save(new User { Login = login, Password = "tajne" });
             var workItem = Container.GetService<IAuthorizationWorkItem>("authorizationWorkItem");
 
-            Assert.True(workItem.authorize("anna", "tajne"));
-            Assert.False(workItem.authorize("anna", "inne"));
+            Assert.True(workItem.authorize(login, "tajne"));
+            Assert.False(workItem.authorize(login, "inne"));
             Assert.False(workItem.authorize("jan", "tajne"));
         }
     }

@@ -9,7 +9,7 @@ namespace torsaTo.common.cache
 		}
 
 		public T get<T>(string key) {
-			return (T)map[key];
+			return map.ContainsKey(key) ? (T)map[key] : default(T);
 		}
 		
 		public bool has(string key) {

@@ -31,10 +31,9 @@ namespace torsaTo.common.queue
 			Monitor.Enter(queueLock);
 			this.queue.Enqueue(job);
 			Monitor.Exit(queueLock);
-			if(Monitor.TryEnter(waitLock)) {
-				Monitor.Pulse(waitLock);
-				Monitor.Exit(waitLock);
-			}
+			Monitor.Enter(waitLock);
+			Monitor.Pulse(waitLock);
+			Monitor.Exit(waitLock);
 		}
 		
 		public void End() {
@@ -42,10 +41,9 @@ namespace torsaTo.common.queue
 			Monitor.Enter(queueLock);
 			this.queue.Clear();
 			Monitor.Exit(queueLock);
-			if(Monitor.TryEnter(waitLock)) {
-				Monitor.Pulse(waitLock);
-				Monitor.Exit(waitLock);
-			}
+			Monitor.Enter(waitLock);
+			Monitor.Pulse(waitLock);
+			Monitor.Exit(waitLock);
 		}
 		
 		public int Count {
@@ -62,7 +60,10 @@ namespace torsaTo.common.queue
 					stopStatusBar();
 					callMessage("Gotowy");
 					Monitor.Enter(waitLock);
-					Monitor.Wait(waitLock);
+					if(this.queue.Count == 0 && !end) {
+						Monitor.Wait(waitLock);
+					}
+					Monitor.Exit(waitLock);
 				}else{
 					startStatusBar();
 					

@@ -129,7 +129,6 @@ namespace torsaTo.modules.cms.views
             but1.Content ="Usuń";
             but1.Tag = banner.id;
             but1.Click += Usun_Click;
-            but1.Visibility = System.Windows.Visibility.Hidden;
             Grid.SetRow(but1, 4);
             Grid.SetColumn(but1, 2);
             itemGrid.Children.Add(but1);
@@ -198,9 +197,23 @@ namespace torsaTo.modules.cms.views
 
         }
 
+        /// <summary>
+        /// Deletes the banner of the clicked panel and removes the panel. The id is read from the
+        /// border, whose Tag Save_Click keeps current; a banner not saved yet (id 0) only loses its
+        /// panel.
+        /// </summary>
         void Usun_Click(object sender, RoutedEventArgs e)
         {
-
+            Border border = (Border)((Grid)((Button)sender).Parent).Parent;
+            long id = (long)border.Tag;
+            if (id != 0)
+            {
+                webservice.settings.banner banner = new webservice.settings.banner();
+                banner.id = id;
+                CmsPageWorkItem.deleteBanners(banner);
+                banners.RemoveAll(b => b.id == id);
+            }
+            Banners.Children.Remove(border);
         }
 
         /// <summary>

@@ -41,9 +41,13 @@ namespace torsaTo.modules.orders.views
             set;
         }
 
+        /// <summary>
+        /// Shows the orders whose id contains the typed text; an empty text shows all.
+        /// </summary>
         private void txtFilter_TextChanged(object sender, TextChangedEventArgs e)
         {
-
+            string text = ((TextBox)sender).Text;
+            OrderView.Items.Filter = o => ((Order)o).Id.ToString().Contains(text);
         }
 
         /// <summary>

@@ -47,11 +47,11 @@ namespace torsaTo.modules.products.services
             ProducerEdit.fillProducers(producerService.getList());
         }
         /// <summary>
-        /// The logo is passed to the service as PNG-encoded bytes.
+        /// The logo is passed to the service as PNG-encoded bytes; no image is passed as no logo.
         /// </summary>
         public producer save(String name, BitmapImage bitmap, bool active)
         {
-            return producerService.save(name, ImageToBase64(bitmap), active);
+            return producerService.save(name, bitmap != null ? ImageToBase64(bitmap) : null, active);
         }
         /// <summary>
         /// Returns raw PNG bytes of the bitmap, not a Base64 string.

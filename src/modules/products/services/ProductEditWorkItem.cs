@@ -78,7 +78,6 @@ namespace torsaTo.modules.products.services
         private Product getEmptyProduct()
         {
             Product product = new Product();
-            product.ProductApi = new product();
             return product;
         }
 
