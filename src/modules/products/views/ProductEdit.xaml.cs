@@ -2,7 +2,6 @@ using torsaTo.modules.products.document;
 using torsaTo.modules.products.services;
 using torsaTo.common.controls;
 using torsaTo.webservice.products;
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -23,10 +22,7 @@ namespace torsaTo.modules.products.views
         /// </summary>
         void fillCategoryTree(List<CategoryTreeCheck> categories);
     }
-}
 
-namespace torsaTo.modules.products.views
-{
     /// <summary>
     /// Interaction logic for ProductEdit.xaml
     /// </summary>

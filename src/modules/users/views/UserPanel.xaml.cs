@@ -16,10 +16,7 @@ namespace torsaTo.modules.users.views
         void fillUsers(IList<Client> clients);
         List<SalesRepresentative> SalesRepresentatives { get; set; }
     }
-}
 
-namespace torsaTo.modules.users.views
-{
     /// <summary>
     /// Interaction logic for UserPanel.xaml
     /// </summary>
