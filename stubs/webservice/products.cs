@@ -418,11 +418,6 @@ namespace torsaTo.webservice.products
                 .Where(a => string.Equals(a.name, name, StringComparison.OrdinalIgnoreCase)).Select(a => a.value);
         }
 
-        private static price primaryPrice(productResponse p, string currency)
-        {
-            return (p.prices ?? new price[0]).FirstOrDefault(x => x.type == "primary" && x.currency == currency);
-        }
-
         private static bool contains(string value, string text)
         {
             return value != null && value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
@@ -443,7 +438,7 @@ namespace torsaTo.webservice.products
             if (c.attributes != null && c.attributes.Any(a => !attributeValues(data, a.name).Any(v => a.values.Contains(v)))) return false;
             if (c.price != null)
             {
-                price primary = primaryPrice(data, c.price.currency);
+                price primary = (data.prices ?? new price[0]).FirstOrDefault(x => x.type == "primary" && x.currency == c.price.currency);
                 double value = primary != null ? primary.valueWithTax : 0;
                 if (value < c.price.priceFrom || (c.price.priceTo > 0 && value > c.price.priceTo)) return false;
             }
