@@ -150,8 +150,8 @@ namespace torsaTo.webservice.orders
                 stored.name = sent.name;
                 stored.code = sent.code;
                 stored.type = sent.type;
-                stored.deliveryPrice = sent.deliveryPrice;
-                stored.postPayDeliveryPrice = sent.postPayDeliveryPrice;
+                stored.deliveryPrice = Shop.Copy(sent.deliveryPrice);
+                stored.postPayDeliveryPrice = Shop.Copy(sent.postPayDeliveryPrice);
                 stored.payments = (sent.paymentIds ?? new long[0]).Where(id => shop.payments.Exists(p => p.id == id))
                     .Select(id => new payment { id = id }).ToArray();
                 return new saveDeliveryResponse { delivery = Shop.Copy(stored) };

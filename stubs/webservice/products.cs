@@ -3,6 +3,7 @@
 // work on the in-memory Shop.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 namespace torsaTo.webservice.products
@@ -15,10 +16,28 @@ namespace torsaTo.webservice.products
         public string[] values { get; set; }
     }
 
-    public class categoryResponse
+    /// <summary>Raises PropertyChanged, as the classes generated from the service's description do.</summary>
+    public abstract class Notifying : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+        protected void OnPropertyChanged(String info)
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(info));
+            }
+        }
+    }
+
+    public class categoryResponse : Notifying
+    {
+        string nameField;
         public long? id { get; set; }
-        public string name { get; set; }
+        public string name
+        {
+            get { return nameField; }
+            set { nameField = value; OnPropertyChanged("name"); }
+        }
         public string language { get; set; }
         public int top { get; set; }
         public int popular { get; set; }
@@ -37,11 +56,16 @@ namespace torsaTo.webservice.products
         public category[] children { get; set; }
     }
 
-    public class producer
+    public class producer : Notifying
     {
+        string logoUrlField;
         public long? id { get; set; }
         public string name { get; set; }
-        public string logoUrl { get; set; }
+        public string logoUrl
+        {
+            get { return logoUrlField; }
+            set { logoUrlField = value; OnPropertyChanged("logoUrl"); }
+        }
         public bool? active { get; set; }
     }
 
@@ -332,7 +356,7 @@ namespace torsaTo.webservice.products
                 data.code = p.code;
                 data.ean = p.ean;
                 data.weight = p.weight;
-                data.prices = p.prices;
+                data.prices = Shop.Copy(p.prices);
                 data.categories = p.categories == null ? new long[0] : p.categories.Where(c => c.HasValue).Select(c => c.Value).ToArray();
                 if (p.variants != null) data.variants = p.variants.Select(v => toResponse(v, null)).ToArray();
                 return new editProductResponse { product = Shop.Copy(data) };
@@ -346,7 +370,7 @@ namespace torsaTo.webservice.products
                 code = v.code,
                 ean = v.ean,
                 quantity = v.quantity,
-                attributes = v.attributes,
+                attributes = Shop.Copy(v.attributes),
                 imagesUrl = v.images != null ? v.images.Select(Shop.WriteFile).ToArray() : old != null ? old.imagesUrl : null,
                 swatchUrl = v.swatch != null ? Shop.WriteFile(v.swatch) : old != null ? old.swatchUrl : null
             };
@@ -432,7 +456,7 @@ namespace torsaTo.webservice.products
             if (c == null) return true;
             if (c.active && !p.active) return false;
             if (c.news && !p.news) return false;
-            if (c.promotion && !(data.prices ?? new price[0]).Any(x => x.type == "promotion" && x.value > 0)) return false;
+            if (c.promotion && !(data.prices ?? new price[0]).Any(x => x.type == "promotion" && x.valueWithTax > 0)) return false;
             if (c.withoutCategory && data.categories != null && data.categories.Length > 0) return false;
             if (c.producer != null && c.producer.Length > 0 && (data.producer == null || !c.producer.Contains(data.producer.name))) return false;
             if (c.attributes != null && c.attributes.Any(a => !attributeValues(data, a.name).Any(v => a.values.Contains(v)))) return false;
