@@ -8,3 +8,6 @@ INSERT INTO OrderStatuses (Id, Name) VALUES
     (4, 'Wysłane'),
     (5, 'Zrealizowane')
 ON CONFLICT (Id) DO NOTHING;
+
+-- crypt() and gen_salt() make the bcrypt hash that a login's Password holds (README).
+CREATE EXTENSION IF NOT EXISTS pgcrypto;

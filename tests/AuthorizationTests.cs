@@ -1,5 +1,5 @@
+using Npgsql;
 using torsaTo.common;
-using torsaTo.modules.authorization.entity;
 using torsaTo.modules.authorization.repository;
 using torsaTo.modules.authorization.services;
 using Xunit;
@@ -13,12 +13,21 @@ namespace torsaTo.Tests
         public void AuthorizeAcceptsOnlyAStoredLoginAndPassword()
         {
             string login = "anna" + System.Guid.NewGuid().ToString("N");
-            Container.GetService<UserRepository>("UserRepository").save(new User { Login = login, Password = "tajne" });
+            // The first login as the README adds it: the password's bcrypt hash.
+            using (var connection = new NpgsqlConnection(Settings.CONNECTIONDB))
+            {
+                connection.Open();
+                var insert = new NpgsqlCommand("INSERT INTO Users (Login, Password) VALUES (@login, crypt(@password, gen_salt('bf')))", connection);
+                insert.Parameters.AddWithValue("login", login);
+                insert.Parameters.AddWithValue("password", "tajne");
+                insert.ExecuteNonQuery();
+            }
             var workItem = Container.GetService<IAuthorizationWorkItem>("authorizationWorkItem");
 
             Assert.True(workItem.authorize(login, "tajne"));
             Assert.False(workItem.authorize(login, "inne"));
             Assert.False(workItem.authorize("jan", "tajne"));
         }
+
     }
 }

@@ -12,8 +12,17 @@ namespace torsaTo.modules.authorization.repository
             {
                 var criteria = session.CreateCriteria("User");
                 criteria.Add(Restrictions.Eq("Login", login));
-                criteria.Add(Restrictions.Eq("Password", password));
-                return criteria.UniqueResult<User>();
+                // Password holds the password's bcrypt hash, which the entered password is checked
+                // against; a value that is no such hash matches no password.
+                User user = criteria.UniqueResult<User>();
+                try
+                {
+                    return user != null && BCrypt.Net.BCrypt.Verify(password, user.Password) ? user : null;
+                }
+                catch (BCrypt.Net.SaltParseException)
+                {
+                    return null;
+                }
             }
         }
 
