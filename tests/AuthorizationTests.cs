@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using Npgsql;
 using torsaTo.common;
+using torsaTo.modules.authorization.entity;
 using torsaTo.modules.authorization.repository;
 using torsaTo.modules.authorization.services;
 using Xunit;
@@ -29,5 +31,14 @@ namespace torsaTo.Tests
             Assert.False(workItem.authorize("jan", "tajne"));
         }
 
+        [Fact]
+        public void UserFoundByIdKeepsItsGroupsReadable()
+        {
+            var users = Container.GetService<UserRepository>("UserRepository");
+            var user = users.save(new User { Login = "ola" + System.Guid.NewGuid().ToString("N"), Password = "-",
+                Groups = new List<UserGroup> { new UserGroup { Name = "sklep" } } });
+
+            Assert.Equal("sklep", Assert.Single(users.find(user.Id).Groups).Name);
+        }
     }
 }

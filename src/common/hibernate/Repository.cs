@@ -50,7 +50,11 @@ namespace torsaTo.common.hibernate
 		public T find(K index) {
             using (ISession session = SessionService.SessionFactory.OpenSession())
             {
-                return session.Get<T>(index);
+                T entity = session.Get<T>(index);
+                // The session closes on return, so lazy members (such as a user's groups) are
+                // loaded now.
+                if (entity != null) foreach (var property in typeof(T).GetProperties()) NHibernateUtil.Initialize(property.GetValue(entity));
+                return entity;
             }
 		}
 		public IList<T> findAll() {
