@@ -3,6 +3,7 @@ using System.Linq;
 using torsaTo.common;
 using torsaTo.modules.dataSource.jobs;
 using torsaTo.modules.dataSource.model;
+using torsaTo.modules.users.entity;
 using torsaTo.modules.users.model;
 using torsaTo.modules.users.repository;
 using torsaTo.webservice;
@@ -95,6 +96,19 @@ namespace torsaTo.Tests
 
             Assert.Equal("Unknown user: 72", job.Message);
             Assert.Equal(0, clients.FindByApiId(72).Discount);
+        }
+
+        [Fact]
+        public void DeletingAClientKeepsTheSalesRepresentativeThatOtherClientsHave()
+        {
+            var representative = new SalesRepresentative { Email = "rafal@one.example", Name = "Rafał", LastName = "Lis", Phone = "600" };
+            Client first = clients.save(new Client { Email = "a@one.example", Added = DateTime.Now, SalesRepresentative = representative });
+            Client second = clients.save(new Client { Email = "b@one.example", Added = DateTime.Now, SalesRepresentative = representative });
+
+            clients.remove(first);
+
+            Assert.Null(clients.find(first.Id));
+            Assert.Equal("Rafał", clients.find(second.Id).SalesRepresentative.Name);
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Linq;
 using torsaTo.common;
 using torsaTo.modules.dataSource.jobs;
 using torsaTo.modules.dataSource.model;
+using torsaTo.modules.orders.entity;
 using torsaTo.modules.orders.repository;
 using torsaTo.webservice;
 using torsaTo.webservice.orders;
@@ -80,6 +81,19 @@ namespace torsaTo.Tests
             program.RunOnQueue(new ChangeOrderStatus(order.Id, sent));
 
             Assert.Equal("W realizacji", orders.FindByApiId(52).OrderStatus.Name);
+        }
+
+        [Fact]
+        public void DeletingAnOrderKeepsTheStatusThatOtherOrdersHave()
+        {
+            var statuses = Container.GetService<OrderStatusRepository>("OrderStatusRepository");
+            Order first = orders.save(new Order { Added = DateTime.Now, Delivery = "", Payment = "", OrderStatus = statuses.findByName("Nowe") });
+            Order second = orders.save(new Order { Added = DateTime.Now, Delivery = "", Payment = "", OrderStatus = statuses.findByName("Nowe") });
+
+            orders.remove(first);
+
+            Assert.Null(orders.find(first.Id));
+            Assert.Equal("Nowe", orders.find(second.Id).OrderStatus.Name);
         }
     }
 }

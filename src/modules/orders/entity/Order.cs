@@ -44,10 +44,10 @@ namespace torsaTo.modules.orders.entity
         public virtual string Payment { get; set; }
 
         /// <summary>
-        /// Joined on load and cascaded with ALL, so saving or deleting an order also acts on its
-        /// status row.
+        /// Joined on load. Other orders share the status row, so saving an order saves it and
+        /// deleting an order leaves it.
         /// </summary>
-        [ManyToOne(Column = "OrderStatusId", Fetch = FetchMode.Join, Cascade = "ALL", NotNull = false)]
+        [ManyToOne(Column = "OrderStatusId", Fetch = FetchMode.Join, Cascade = "save-update", NotNull = false)]
         public virtual OrderStatus OrderStatus { get; set; }
 
         [ManyToOne(Column = "DeliveryAddressId", Fetch = FetchMode.Join, Cascade = "ALL", NotNull = false)]

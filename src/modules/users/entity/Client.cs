@@ -6,8 +6,8 @@ using System.Linq;
 namespace torsaTo.modules.users.entity
 {
     /// <summary>
-    /// NHibernate entity for the Clients table; every association cascades ALL, so saving or
-    /// deleting a client does the same to its addresses, company and sales representative.
+    /// NHibernate entity for the Clients table; saving or deleting a client does the same to its
+    /// addresses and company. Its sales representative, which other clients share, is only saved.
     /// </summary>
     [Class(Table = "Clients")]
     
@@ -42,7 +42,7 @@ namespace torsaTo.modules.users.entity
         [ManyToOne(Column = "CompanyId", Fetch = FetchMode.Join, Cascade = "ALL", NotNull = false)]
         public virtual Company Company { get; set; }
 
-        [ManyToOne(Column = "SalesRepresentativeId", Fetch = FetchMode.Join, Cascade = "ALL", NotNull = false)]
+        [ManyToOne(Column = "SalesRepresentativeId", Fetch = FetchMode.Join, Cascade = "save-update", NotNull = false)]
         public virtual SalesRepresentative SalesRepresentative { get; set; }
 
         [Property(NotNull = true)]
