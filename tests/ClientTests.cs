@@ -66,6 +66,11 @@ namespace torsaTo.Tests
             program.ForgetSyncPoint(UpdateSettingType.Users);
             var early = Shop.Current.users.Single(u => u.data.id == 72);
             early.modified = new DateTime(2000, 1, 2);
+            // A run that fails on a user without a discount stores no sync point: the next run
+            // asks from 2000 again.
+            early.data.discount = null;
+            program.RunOnQueue(new GetUsers());
+            early.data.discount = 0;
             early.data.email = "jan@one.example";
 
             program.RunOnQueue(new GetUsers());

@@ -46,6 +46,10 @@ namespace torsaTo.Tests
         {
             Shop.Reset();
             program.ForgetSyncPoint(UpdateSettingType.Order);
+            // A run whose fetch fails stores no sync point: the next run asks from 2000 again.
+            Shop.Current.orders.Add(null);
+            program.RunOnQueue(new GetOrders());
+            Shop.Current.orders.Remove(null);
             var early = Shop.Current.orders.Single(o => o.data.id == 52);
             early.modified = new DateTime(2000, 1, 2);
             early.data.amount = 111;

@@ -25,6 +25,7 @@ namespace torsaTo.modules.dataSource.jobs
         private OrderRepository orderRepository;
         private OrderStatusRepository orderStatusRepository;
         private IOrdersService orderService;
+        private UpdateSetting nextSyncPoint;
 
         public GetOrders()
         {
@@ -43,13 +44,14 @@ namespace torsaTo.modules.dataSource.jobs
         {
             try
             {
-                // getLastTime saves the next sync point before the fetch. If the fetch then
-                // throws, that new point is kept anyway.
+                // The next sync point is saved only after every order is saved. If the fetch or
+                // a save throws, the next run asks again from the old point.
                 DateTime lastActualizationTime = getLastTime();
                 // Orders are saved one at a time. If one fails, the orders already saved stay
                 // saved and the rest are skipped.
                 orderService.GetOrders(lastActualizationTime).ForEach(
                     o => updateOrder(o)); ;
+                updateSettingRepository.save(nextSyncPoint);
             }
             catch (Exception e)
             {
@@ -75,9 +77,9 @@ namespace torsaTo.modules.dataSource.jobs
         #region private methods
 
         /// <summary>
-        /// Returns the stored sync point and moves it to seven days before now. Each run therefore
-        /// asks again for the last week. For example, a run on the 20th stores the 13th. The first
-        /// run, with no saved setting, fetches from 2000-01-01.
+        /// Returns the stored sync point and moves it to seven days before now, for runAction to
+        /// save. Each run therefore asks again for the last week. For example, a run on the 20th
+        /// stores the 13th. The first run, with no saved setting, fetches from 2000-01-01.
         /// </summary>
         private DateTime getLastTime()
         {
@@ -94,7 +96,7 @@ namespace torsaTo.modules.dataSource.jobs
             }
 
             setting.LastDate = DateTime.Now.AddDays(-7);
-            updateSettingRepository.save(setting);
+            nextSyncPoint = setting;
 
             return returnDate;
         }

@@ -15,6 +15,7 @@ namespace torsaTo.modules.dataSource.jobs
         private modules.users.repository.ClientRepository clientRepository;
         private modules.users.repository.SalesRepresentativeRepository salesRepresentativeRepository;
         private services.IUserService userService;
+        private entity.UpdateSetting nextSyncPoint;
 
         public GetUsers()
         {
@@ -34,12 +35,13 @@ namespace torsaTo.modules.dataSource.jobs
             try
             {
                 updateSalesRepresentatives();
-                // Reading the last time also stores the new one, so the next run's window is set
-                // even if the client loop below fails partway.
+                // The new sync point is saved only after every client is saved, so a run that
+                // fails partway is asked for again from the old point.
                 DateTime lastTime = getLastTime();
                 // Representatives are saved before clients so that a client's representative can
                 // be found by ApiId and linked.
                 userService.getUsers(lastTime).ForEach(u => updateDataUser( u));              
+                updateSettingRepository.save(nextSyncPoint);
             }
             catch (Exception e)
             {
@@ -61,7 +63,7 @@ namespace torsaTo.modules.dataSource.jobs
 
         /// <summary>
         /// Returns the start of the sync window: 2000-01-01 on the first run, otherwise the stored
-        /// date. The stored date is then moved to seven days before now, so each run re-reads the
+        /// date. The date for runAction to store is seven days before now, so each run re-reads the
         /// past week. For example, a run at noon on the 10th stores noon on the 3rd.
         /// </summary>
         private DateTime getLastTime()
@@ -79,7 +81,7 @@ namespace torsaTo.modules.dataSource.jobs
             }
             updateSetting.LastDate = DateTime.Now.AddDays(-7);
 
-            updateSettingRepository.save(updateSetting);
+            nextSyncPoint = updateSetting;
 
             return time;
         }
