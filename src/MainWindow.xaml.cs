@@ -91,7 +91,14 @@ namespace torsaTo
 
         private void deleteProduct(object sender, ExecutedRoutedEventArgs e)
         {
-            Container.GetService<IProductService>("productService").deleteProduct(Convert.ToInt64(e.Parameter));
+            try
+            {
+                Container.GetService<IProductService>("productService").deleteProduct(Convert.ToInt64(e.Parameter));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
             open("productListWorkItem");
         }
 

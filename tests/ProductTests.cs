@@ -79,6 +79,20 @@ namespace torsaTo.Tests
         }
 
         [Fact]
+        public void DeleteProductRenewsAnExpiredSessionAndDeletes()
+        {
+            var search = Container.GetService<ISearchService>("searchService");
+            Shop.Reset();
+            long id = search.search(request("KL-01")).result.productList.Single().id;
+            // A new shop knows none of the sessions handed out before.
+            Shop.Reset();
+
+            Container.GetService<IProductService>("productService").deleteProduct(id);
+
+            Assert.Empty(search.search(request("KL-01")).result.productList);
+        }
+
+        [Fact]
         public void SaveCategoryJobGivesANewChildAnIdFromTheService()
         {
             Shop.Reset();

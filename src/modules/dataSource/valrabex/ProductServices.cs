@@ -85,23 +85,14 @@ namespace torsaTo.modules.dataSource.valrabex
         }
 
         /// <summary>
-        /// Exceptions are caught here and shown in a message box with null returned. Because of
-        /// that, callMethod never sees a failure from the delete and never renews the ticket or
-        /// retries it.
+        /// A failure reaches callMethod, which renews the ticket and tries once more; a second
+        /// failure reaches the caller.
         /// </summary>
         private deleteProductResponse deleteProductApi(deleteProductRequest request)
         {
-            try
-            {
-                request.ticket = new webservice.products.ticket();
-                request.ticket.session = apiService.getTicket().session;
-                return client.deleteProduct(request);
-            }
-            catch(Exception e)
-            {
-                MessageBox.Show(e.Message);
-                return null;
-            }
+            request.ticket = new webservice.products.ticket();
+            request.ticket.session = apiService.getTicket().session;
+            return client.deleteProduct(request);
         }
 
     }
