@@ -66,8 +66,8 @@ namespace torsaTo.modules.orders.views
                     if (dataContext != null)
                     {
                         // The row's status is compared by Id; the binding is OneWay, so the row is
-                        // updated by hand below.
-                        if (dataContext.OrderStatus.Id != (int) element.SelectedValue)
+                        // updated by hand below. An order without a status takes any choice.
+                        if (dataContext.OrderStatus == null || dataContext.OrderStatus.Id != (int) element.SelectedValue)
                         {
                             // The change is queued before the row is updated.
                             workItem.ChangeStatus(dataContext.Id, (OrderStatus) element.SelectedItem);
@@ -77,8 +77,9 @@ namespace torsaTo.modules.orders.views
                     }
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
     }
