@@ -91,8 +91,7 @@ namespace torsaTo.modules.products.document
             variantApi.ean = Ean;
             variantApi.quantity = Quantity;
             List<attribute> list = getAttributes();
-            // Throws if Color was set to null, for example by a response without the attribute
-            // value.
+            // Color and Size are never null: a response's attribute without a value reads as "".
             if (Color.Trim() != "")
             {
                 attribute color = new attribute();
@@ -185,7 +184,7 @@ namespace torsaTo.modules.products.document
                     // be lowercase.
                     if (attribute.name.ToLower() == name)
                     {
-                        return attribute.value;
+                        return attribute.value ?? "";
                     } 
                 }
             }
@@ -208,7 +207,7 @@ namespace torsaTo.modules.products.document
                     if (attribute.name.ToLower() == "kolor" || attribute.name.ToLower() == "rozmiar") continue;
                     Attribute item = new Attribute();
                     item.Name = attribute.name;
-                    item.Value = attribute.value;
+                    item.Value = attribute.value ?? "";
                     list.Add(item);
                 }
             }

@@ -39,9 +39,8 @@ namespace torsaTo.modules.products.views
 
         public string CurrencySymbol
         {
-            // Throws when no symbol has been set, because the dependency property defaults to
-            // null.
-            get { return GetValue(CurrencySymbolProperty).ToString(); }
+            // Null until a symbol is set.
+            get { return (string)GetValue(CurrencySymbolProperty); }
             set { SetValue(CurrencySymbolProperty, value); this.OnPropertyChanged("CurrencySymbol"); }
         }
 

@@ -108,7 +108,8 @@ namespace torsaTo.modules.products.views
             }
             set
             {
-                producers = value;
+                // A null list is replaced with an empty one, as for Colors and Sizes.
+                producers = value != null ? value : new List<AttributeCheck>();
                 OnPropertyChanged("Producers");
             }
         }
