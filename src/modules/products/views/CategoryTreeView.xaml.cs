@@ -245,6 +245,8 @@ namespace torsaTo.modules.products.views
             {
                 var route = buildRouteCategory(category);
 
+                // The tree's source may just have been set again: its containers are made first.
+                CategoryTree.UpdateLayout();
                 TreeViewItem item = CategoryTree.ItemContainerGenerator.ContainerFromItem(route[0]) as TreeViewItem;
 
                 result.Add(item);
@@ -301,6 +303,15 @@ namespace torsaTo.modules.products.views
 
                         CategoryTree.ItemsSource = null;
                         CategoryTree.ItemsSource = categories;
+
+                        // The ranked lists are filled again from the tree, without what was
+                        // deleted, and numbered again.
+                        TopCategoryList = new List<categoryResponse>();
+                        fillTopCategories(categories);
+                        for (int i = 0; i < TopCategoryList.Count; i++) TopCategoryList[i].top = i + 1;
+                        PopularCategoryList = new List<categoryResponse>();
+                        fillPopularCategories(categories);
+                        for (int i = 0; i < PopularCategoryList.Count; i++) PopularCategoryList[i].popular = i + 1;
                     }
                 }
             }
@@ -391,6 +402,8 @@ namespace torsaTo.modules.products.views
                 if (category.top == 0)
                 {
                     l.Remove(category);
+                    // The entries left are numbered again, so ranks follow list order.
+                    for (int i = 0; i < l.Count; i++) l[i].top = i + 1;
                 }
                 else
                 {
@@ -472,6 +485,7 @@ namespace torsaTo.modules.products.views
                 if (category.popular == 0)
                 {
                     l.Remove(category);
+                    for (int i = 0; i < l.Count; i++) l[i].popular = i + 1;
                 }
                 else
                 {
