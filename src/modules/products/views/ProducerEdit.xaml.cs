@@ -58,7 +58,7 @@ namespace torsaTo.modules.products.views
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -71,6 +71,9 @@ namespace torsaTo.modules.products.views
             try
             {
                 CheckBox clicked = sender as CheckBox;
+                // The binding sets the box of an active producer while its row is made: that is
+                // no change to save.
+                if (!clicked.IsLoaded) return;
                 producer prod = clicked.DataContext as producer;
                 var active = clicked.IsChecked.HasValue && clicked.IsChecked.Value;
 
@@ -99,7 +102,7 @@ namespace torsaTo.modules.products.views
             }
             catch (Exception ex)
             {
-
+                MessageBox.Show(ex.Message);
             }
         }
     }
