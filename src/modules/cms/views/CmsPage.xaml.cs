@@ -50,7 +50,7 @@ namespace torsaTo.modules.cms.views
 
         /// <summary>
         /// Languages and Pages are set before the page is shown, so the bindings see them. Pages is
-        /// a plain List, so the combo box is not notified when items are added.
+        /// a plain List, so OwnPage refreshes the combo box when it adds a page.
         /// </summary>
         private void openOwnPage(object sender, ExecutedRoutedEventArgs e)
         {

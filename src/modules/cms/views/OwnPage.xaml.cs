@@ -39,6 +39,8 @@ namespace torsaTo.modules.cms.views
             p.content = "<div class=\"container\" >";
             p.content += "\n</div>";
             Pages.Add(p);
+            // Pages is a plain List: the combo box is told to read it again.
+            PagesCombo.Items.Refresh();
             PagesCombo.SelectedIndex = Pages.Count - 1;
         }
 
@@ -76,7 +78,8 @@ namespace torsaTo.modules.cms.views
                     // Rewrapped before sending, which mirrors the unwrapping in ChangePage.
                     page.content = "<![CDATA["+PageContent.Text+ "]]>";
                     page.description = "description";
-                    page = CmsPageWorkItem.savePage(page);
+                    // A new page takes the id the service gave it, so the next save updates it.
+                    page.id = CmsPageWorkItem.savePage(page).id;
                     MessageBox.Show("Stron została zapisana");
                 }
                 catch (Exception)

@@ -51,8 +51,9 @@ namespace torsaTo.modules.settings.services
 		}
 
         /// <summary>
-        /// Copies the delivery into a createDelivery request and sends only the payment ids; it
-        /// returns the list reloaded from the service, not the object passed in.
+        /// Copies the delivery into a createDelivery request and sends only the payment ids; the
+        /// delivery takes the id the service gave it, and the list reloaded from the service is
+        /// returned.
         /// </summary>
         public List<deliveryDetails> saveDelivery(deliveryDetails delivery)
         {
@@ -65,7 +66,7 @@ namespace torsaTo.modules.settings.services
             request.postPayDeliveryPrice = delivery.postPayDeliveryPrice;
             // A delivery with null payments throws here before anything is sent.
             request.paymentIds = delivery.payments.ToList().Select(p => p.id).ToArray();
-            ordersService.saveDelivery(request);
+            delivery.id = ordersService.saveDelivery(request).id;
 
             return getDeliveries();
         }

@@ -188,10 +188,11 @@ namespace torsaTo.modules.settings.views
                     var pc = this.DeliveryPaymnets.ItemsSource as List<PaymentCheck>;
                     deliveryDetails.payments =  pc.FindAll(c => c.Check).Select(c => c.getPayment()).ToArray();
 
-                    DeliveryList.ItemsSource = null;
                     // The save call returns the refreshed delivery list, which replaces the
-                    // displayed one.
-                    DeliveryList.ItemsSource = WorkItem.saveDelivery(deliveryDetails);
+                    // displayed one; a failed save leaves the displayed one.
+                    var deliveries = WorkItem.saveDelivery(deliveryDetails);
+                    DeliveryList.ItemsSource = null;
+                    DeliveryList.ItemsSource = deliveries;
 
                     MessageBox.Show("Dostawca został zapisany");
                 }
@@ -216,8 +217,9 @@ namespace torsaTo.modules.settings.views
                         // Deletes only after a Yes answer; the service returns the updated list.
                         if (MessageBox.Show("Czy chcesz usunąć dostawcę: " + delivery.name, "", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                         {
+                            var deliveries = WorkItem.deleteDelivery(delivery);
                             DeliveryList.ItemsSource = null;
-                            DeliveryList.ItemsSource = WorkItem.deleteDelivery(delivery);
+                            DeliveryList.ItemsSource = deliveries;
                             MessageBox.Show("Dostawca został usunięty");
                         }
                     }
