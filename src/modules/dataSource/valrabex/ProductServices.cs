@@ -1,8 +1,6 @@
 using torsaTo.common;
 using torsaTo.modules.dataSource.services;
 using torsaTo.webservice.products;
-using System;
-using System.Windows;
 
 namespace torsaTo.modules.dataSource.valrabex
 {
