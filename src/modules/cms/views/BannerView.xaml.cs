@@ -239,16 +239,13 @@ namespace torsaTo.modules.cms.views
                    banner.link = lb1.Text;
                    banner.status = cb1.IsChecked;
                    // Re-encodes the displayed image as PNG, whatever its source format was.
-                   banner.image = ImageToBase64((BitmapImage)im1.Source);
+                   banner.image = ImageToPng((BitmapImage)im1.Source);
                    b.Tag = CmsPageWorkItem.saveBanner(banner).id;                 
             }
             MessageBox.Show("Banery zostały zapisane");
         }
 
-        /// <summary>
-        /// Returns raw PNG bytes, not Base64 text.
-        /// </summary>
-        private byte[] ImageToBase64(BitmapImage bitmap)
+        private byte[] ImageToPng(BitmapImage bitmap)
         {
             PngBitmapEncoder encoder = new PngBitmapEncoder(); 
             BitmapFrame outputFrame = BitmapFrame.Create(bitmap);

@@ -115,7 +115,7 @@ namespace torsaTo.modules.products.document
 
         private byte[] getSwatch()
         {
-            return Swatch != null ? ImageToBase64(Swatch) : null;
+            return Swatch != null ? ImageToPng(Swatch) : null;
         }
 
         private byte[][] getImages()
@@ -123,16 +123,13 @@ namespace torsaTo.modules.products.document
             List<byte[]> images = new List<byte[]>();
             foreach (BitmapImage image in Images)
             {
-                images.Add(ImageToBase64(image));
+                images.Add(ImageToPng(image));
             }
 
             return images.ToArray();
         }
 
-        /// <summary>
-        /// Despite the name this returns raw PNG bytes, not Base64 text.
-        /// </summary>
-        private byte[] ImageToBase64(BitmapImage bitmap)
+        private byte[] ImageToPng(BitmapImage bitmap)
         {
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             // The frame must be decodable; an unreachable URL image fails here.

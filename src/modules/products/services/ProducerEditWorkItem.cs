@@ -51,12 +51,9 @@ namespace torsaTo.modules.products.services
         /// </summary>
         public producer save(String name, BitmapImage bitmap, bool active)
         {
-            return producerService.save(name, bitmap != null ? ImageToBase64(bitmap) : null, active);
+            return producerService.save(name, bitmap != null ? ImageToPng(bitmap) : null, active);
         }
-        /// <summary>
-        /// Returns raw PNG bytes of the bitmap, not a Base64 string.
-        /// </summary>
-        private byte[] ImageToBase64(BitmapImage bitmap)
+        private byte[] ImageToPng(BitmapImage bitmap)
         {
             PngBitmapEncoder encoder = new PngBitmapEncoder();
             // The encoder works on frames, so the source bitmap is wrapped in a single frame.
