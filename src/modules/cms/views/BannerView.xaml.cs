@@ -183,16 +183,16 @@ namespace torsaTo.modules.cms.views
             // Display the dialog and wait for a response
             if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                bannerLink klok = new bannerLink();
-                klok.status = true;
-                klok.language = Settings.DEFAULT_LANGUAGE;
-                klok.id = 0;
-                klok.description = "";
+                bannerLink banner = new bannerLink();
+                banner.status = true;
+                banner.language = Settings.DEFAULT_LANGUAGE;
+                banner.id = 0;
+                banner.description = "";
                 // Added at the end of the list, so the order is the current panel count.
-                klok.order = Banners.Children.Count;
-                klok.type = TybeSelect.SelectedValue.ToString();
-                klok.imageLink = ofd.FileName;
-                createBanerPanel(klok);
+                banner.order = Banners.Children.Count;
+                banner.type = TybeSelect.SelectedValue.ToString();
+                banner.imageLink = ofd.FileName;
+                createBanerPanel(banner);
             }
 
         }
