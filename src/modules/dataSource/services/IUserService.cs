@@ -33,8 +33,8 @@ namespace torsaTo.modules.dataSource.services
         editUserSettingsResponse changeZeusId(long userId, string zeusId);
         editUserSettingsResponse changeAbroadPrice(long userId, bool mark);
         /// <summary>
-        /// Takes both the user id and the zeusId.
+        /// Takes the user id and the setting's type, such as "OptimaCode".
         /// </summary>
-        userSettings gerUserSettings(long userId, string zeusId);
+        userSettings gerUserSettings(long userId, string type);
     }
 }
