@@ -50,7 +50,7 @@ namespace torsaTo.modules.dataSource.jobs
                 // Orders are saved one at a time. If one fails, the orders already saved stay
                 // saved and the rest are skipped.
                 orderService.GetOrders(lastActualizationTime).ForEach(
-                    o => updateOrder(o)); ;
+                    o => updateOrder(o));
                 updateSettingRepository.save(nextSyncPoint);
             }
             catch (Exception e)

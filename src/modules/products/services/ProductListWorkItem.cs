@@ -230,7 +230,6 @@ namespace torsaTo.modules.products.services
         /// </summary>
         private string[] getRequestProducers()
         {
-            List<string> result = new List<string>();
             if (ProductPanel.Producers != null && ProductPanel.Producers.Count > 0)
             {
                 return ProductPanel.Producers.FindAll(c => c.Check).Select(c => c.Name).ToArray();

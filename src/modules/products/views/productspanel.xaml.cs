@@ -283,7 +283,6 @@ namespace torsaTo.modules.products.views
             stack.Orientation = Orientation.Horizontal;
             stack.HorizontalAlignment = HorizontalAlignment.Left;
             stack.VerticalAlignment = VerticalAlignment.Bottom;
-            var bc = new BrushConverter();
             // Converts the System.Drawing beige into a WPF colour.
             stack.Background = new SolidColorBrush(Color.FromRgb(System.Drawing.Color.Beige.R, System.Drawing.Color.Beige.G, System.Drawing.Color.Beige.B));
             Label label = new Label();
