@@ -24,8 +24,7 @@ namespace torsaTo.modules.dataSource.valrabex
 
         /// <summary>
         /// Requests the first page of 50 products with empty search text and language "pl". The
-        /// active flag is sent as false, and the shown code does not reveal how the service applies
-        /// it.
+        /// active flag is sent as false.
         /// </summary>
         public searchProductsResponse getAllProducts()
         {

@@ -31,7 +31,7 @@ namespace torsaTo.modules.dataSource.valrabex
         }
 
         /// <summary>
-        /// Fills the "currencies" cache entry. Nothing shown here reads it back.
+        /// Fills the "currencies" cache entry. Nothing in the program reads it back.
         /// </summary>
         public void saveCurrenciesInCache()
         {
