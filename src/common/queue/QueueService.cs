@@ -8,7 +8,7 @@ namespace torsaTo.common.queue
 	public class QueueService : IQueue
 	{
 		Queue<IJob> queue;
-		Thread w;
+		Thread worker;
 		readonly object queueLock = new object();
 		readonly object waitLock = new object();
 		ActionProgressBarParam stopStatusBar;
@@ -22,8 +22,8 @@ namespace torsaTo.common.queue
 			startStatusBar = start;
 			stopStatusBar = stop;
 			callMessage = call;
-			w = new Thread(this.start);
-			w.Start();
+			worker = new Thread(this.start);
+			worker.Start();
 		}
 		
 		public void Enqueue(IJob job)
